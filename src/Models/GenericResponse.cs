@@ -1,0 +1,10 @@
+namespace DrareNia.Models
+{
+    /// <summary>
+    /// Plain success flag reply.
+    /// </summary>
+    public class GenericResponse
+    {
+        public bool success { get; set; }
+    }
+}

@@ -1,0 +1,19 @@
+namespace DrareNia
+{
+	public partial class Resource
+	{
+		public partial class Color
+		{
+			
+			static Color()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+
+			private Color()
+			{
+			}
+		}
+
+	}
+}

@@ -1,0 +1,11 @@
+namespace DrareNia {
+    public partial class Resource {
+        public partial class Style {
+            static Style() {
+                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+            private Style() {
+            }
+        }
+    }
+}
