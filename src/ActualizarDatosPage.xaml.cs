@@ -1,11 +1,8 @@
 using DrareNia.Helpers;
 using DrareNia.Models;
-using DrareNia.Repositories.Impl;
-using DrareNia.Repositories.Interfaces;
-using DrareNia.Services.Impl;
-using DrareNia.Services.Interfaces;
 using DrareNia.ViewModels;
 using CommunityToolkit.Maui.Alerts;
+using CommunityToolkit.Maui.Core.Platform;
 using System.Threading;
 using CommunityToolkit.Maui.Views;
 

@@ -1,5 +1,4 @@
 using DrareNia.Services;
-using DrareNia.Views;
 using DrareNia.ViewModels;
 using CommunityToolkit.Maui.Views;
 

@@ -1,4 +1,3 @@
-using DrareNia.DTO;
 using DrareNia.ViewModels;
 using SkiaSharp;
 

@@ -1,9 +1,7 @@
 using Microsoft.Maui.Controls;
 using System;
-using Xamarin.Essentials;
 using DrareNia.Services; // Asegúrate de tener la referencia correcta a tu servicio
 using DrareNia.Models;
-using DrareNia.Config;
 using CommunityToolkit.Maui.Views;
 using DrareNia.Helpers;
 using DrareNia.ViewModels;

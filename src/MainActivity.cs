@@ -2,10 +2,6 @@ using Android.App;
 using Android.Content;
 using Android.Content.PM;
 using Android.Net;
-using Android.OS;
-using Android.Runtime;
-using Android.Views;
-using Android.Widget;
 
 namespace DrareNia;
 

@@ -1,10 +1,7 @@
-using CommunityToolkit.Maui.Core.Primitives;
 using CommunityToolkit.Maui.Views;
 using Maui.GoogleMaps;
-using DrareNia.Controles;
 using DrareNia.Models;
 using DrareNia.Services;
-using DrareNia.Util;
 using ZXing.Net.Maui.Controls;
 using ZXing.Net.Maui;
 using System;
@@ -15,7 +12,6 @@ using System.Runtime.Intrinsics.X86;
 using DrareNia.Helpers;
 using System.Text.Json;
 using Serilog;
-using DrareNia.Services.Offline;
 
 namespace DrareNia;
 

@@ -1,15 +1,10 @@
-using Android.Content.PM;
 using Maui.GoogleMaps.Hosting;
-using Microsoft.Maui.Controls.Compatibility.Hosting;
 using Microsoft.Maui.Controls.Hosting;
 using Microsoft.Maui.Hosting;
 using DrareNia.Helpers;
 using DrareNia.Services;
-using DrareNia.Services.Offline;
 using ZXing.Net.Maui.Controls;
-using DrareNia.Controles;
 using CommunityToolkit.Maui;
-using DrareNia.ControlesMapsPin;
 
 namespace DrareNia;
 
@@ -51,6 +46,7 @@ public static class MauiProgram
         builder.Services.AddSingleton<SuministrosService>();
         builder.Services.AddSingleton<AgentesService>();
         builder.Services.AddSingleton<ClientesService>();
+        builder.Services.AddSingleton<PagosService>();
         // Current reads this field, so it must be assigned before returning; until then Current
         // throws.
         _mauiApp = builder.Build();

@@ -9,10 +9,6 @@ using System.Text.Json;
 using Microsoft.Maui;
 
 #if ANDROID
-using Android;
-using Android.Content.PM;
-using Android.Provider;
-using Android.Telecom;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Storage;
 #else

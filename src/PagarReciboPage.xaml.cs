@@ -40,7 +40,7 @@ public partial class PagarReciboPage : ContentPage
         }
 
         Loading _loading = new Loading();
-        ShowPopup(_loading);
+        this.ShowPopup(_loading);
 
         var response = await _userService.LoginSuministro(suministro.Trim());
 

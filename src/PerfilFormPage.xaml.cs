@@ -8,7 +8,6 @@ using CommunityToolkit.Maui.Core.Platform;
 using DrareNia.Models;
 using DrareNia.Helpers;
 using Microsoft.Maui.Platform;
-using DrareNia.Core;
 using Microsoft.Maui.Controls;
 using DrareNia.Services;
 using Microsoft.Maui.Graphics;

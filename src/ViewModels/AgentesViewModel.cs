@@ -14,6 +14,7 @@ using Microsoft.Maui.Devices.Sensors;
 using Microsoft.Maui.Graphics;
 using Microsoft.Maui.Storage;
 using Microsoft.Maui.Controls;
+using Map = Maui.GoogleMaps.Map;
 
 namespace DrareNia.ViewModels
 {

@@ -9,8 +9,7 @@ namespace DrareNia.ViewModels
     /// y para almacenar variables que se comparten entre páginas 
     /// de manera transversal
     /// </summary>
-    [AddINotifyPropertyChangedInterface]
-    public class LoginViewModel
+    public class LoginViewModel : INotifyPropertyChanged
     {
 
         private bool _isPassword = true;
