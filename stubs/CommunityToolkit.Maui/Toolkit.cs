@@ -69,10 +69,14 @@ namespace CommunityToolkit.Maui.Views
 
         internal Task<object> Result => _result.Task;
 
-        internal void Show(Page page)
+    /// <summary>True while a caller awaits what the popup is closed with, that is while it waits on the person.</summary>
+    public bool IsResultAwaited { get; private set; }
+
+        internal void Show(Page page, bool awaited = false)
         {
             if (open.Contains(this)) return;
             _result = new TaskCompletionSource<object>();
+            IsResultAwaited = awaited;
             Parent ??= page;
             open.Add(this);
         }
@@ -91,7 +95,7 @@ namespace CommunityToolkit.Maui.Views
 
         public static Task<object> ShowPopupAsync(this Page page, Popup popup)
         {
-            popup.Show(page);
+            popup.Show(page, awaited: true);
             return popup.Result;
         }
     }
