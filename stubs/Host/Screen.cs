@@ -149,9 +149,8 @@ public sealed class Screen
                 keys.Add(Source(image.Source));
                 break;
             case Picker picker:
-                var names = picker.ItemsSource != null
-                    ? picker.ItemsSource.Cast<object>().Select(i => picker.ItemDisplayBinding != null ? Display(picker, i) : i?.ToString()).ToList()
-                    : picker.Items.ToList();
+                // Given an ItemsSource, the picker fills Items with each item's display text.
+                var names = picker.Items;
                 line = $"picker{n} [{string.Join(" | ", names.Select((t, i) => i == picker.SelectedIndex ? $"*{t}*" : t))}]{state}";
                 keys.Add("picker");
                 break;
@@ -196,13 +195,6 @@ public sealed class Screen
     }
 
     public static bool HasTap(Element e) => e is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any();
-
-    private static string Display(Picker picker, object item)
-    {
-        var probe = new Label { BindingContext = item };
-        probe.SetBinding(Label.TextProperty, picker.ItemDisplayBinding);
-        return probe.Text;
-    }
 
     private static string Source(ImageSource source) => source switch
     {
