@@ -68,7 +68,11 @@ public sealed class FilePreferences(string path) : IPreferences
     public void Remove(string key, string sharedName = null) => Update(values => values.Remove(Key(key, sharedName)));
 
     public void Clear(string sharedName = null) =>
-        Update(values => values.Clear());
+        Update(values =>
+        {
+            foreach (var key in values.Keys.Where(k => string.IsNullOrEmpty(sharedName) ? !k.Contains('/') : k.StartsWith(sharedName + "/")).ToList())
+                values.Remove(key);
+        });
 
     public void Set<T>(string key, T value, string sharedName = null) =>
         Update(values => values[Key(key, sharedName)] = Convert.ToString(value, CultureInfo.InvariantCulture));

@@ -25,7 +25,6 @@ public sealed class MainLooper : SynchronizationContext, IDispatcher, IDispatche
         _thread.Start();
     }
 
-    public Exception LastError { get; private set; }
     public Func<bool> WaitingOnPerson { get; set; } = () => false;
     public StandInTicker Ticker { get; private set; }
 
@@ -38,7 +37,7 @@ public sealed class MainLooper : SynchronizationContext, IDispatcher, IDispatche
             try { action(); }
             catch (Exception ex)
             {
-                LastError = ex;
+                // As on a device, an exception escaping a handler is reported; here the app goes on.
                 Console.Error.WriteLine("[host] unhandled: " + ex);
             }
             finally { Interlocked.Decrement(ref _busy); }

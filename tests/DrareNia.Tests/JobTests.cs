@@ -176,7 +176,6 @@ public class JobTests
         using var device = Device.Start();
         Assert.Contains("Suministro sin deuda. Gracias por ser un cliente puntual.", device.Do("tap Pagar mi recibo", "type NroSuministroEntry 1000456", "tap Continuar"));
         var screen = device.Do("answer OK", "type NroSuministroEntry 1000123", "tap Continuar");
-        string current = DateTime.Now.ToString("yyyyMM");
         Assert.Contains("\"Deudas Pendientes (3)\"", screen);
         Assert.Contains("checkbox ChkParcial [x] (disabled)", screen);
         Assert.Contains("button \"Pagar S/. 136.75\" BtnPagar", screen);
@@ -201,7 +200,8 @@ public class JobTests
         Assert.Matches("\"Fecha y Hora: \\d{2}/\\d{2}/\\d{4} \\d{2}:\\d{2}:\\d{2}\"", screen);
         screen = device.Do("tap Ir a inicio", "tap Pagar mi recibo", "type NroSuministroEntry 1000123", "tap Continuar");
         Assert.Contains("Suministro sin deuda.", screen);
-        Assert.DoesNotContain(current, screen);
+        device.Do("answer OK", "back");
+        Assert.Contains("\"PAGO CON TARJETA\"", device.Do(Login.Append("tap 1000123").Append("tap Historial de Pagos").ToArray()));
     }
 
     [Fact]
