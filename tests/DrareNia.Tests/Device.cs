@@ -19,6 +19,9 @@ public sealed class Device : IDisposable
     /// <summary>What the device printed: the launcher, browser and share sheet, and the host's own notes.</summary>
     public List<string> Printed { get; } = new();
 
+    // The app's log sink names an outside host; the tests point it at this machine.
+    static Device() => Environment.SetEnvironmentVariable("SYSLOG_HOST", "127.0.0.1");
+
     private Device(string dataFolder) { DataFolder = dataFolder; }
 
     /// <summary>Starts on a device whose intro was already seen, unless firstRun; the menu shows.</summary>

@@ -308,7 +308,6 @@ public class JobTests
         using var listener = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
         var console = new StringWriter();
         var original = Console.Out;
-        Environment.SetEnvironmentVariable("SYSLOG_HOST", "127.0.0.1");
         Environment.SetEnvironmentVariable("SYSLOG_PORT", ((IPEndPoint)listener.Client.LocalEndPoint!).Port.ToString());
         Console.SetOut(console);
         try
