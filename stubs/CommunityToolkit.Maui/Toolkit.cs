@@ -65,8 +65,6 @@ namespace CommunityToolkit.Maui.Views
 
         public bool CanBeDismissedByTappingOutsideOfPopup { get; set; } = true;
 
-        public event EventHandler<object> Closed;
-
         internal Task<object> Result => _result.Task;
 
     /// <summary>True while a caller awaits what the popup is closed with, that is while it waits on the person.</summary>
@@ -84,7 +82,6 @@ namespace CommunityToolkit.Maui.Views
         public void Close(object result = null)
         {
             if (!open.Remove(this)) return;
-            Closed?.Invoke(this, result);
             _result.TrySetResult(result);
         }
     }

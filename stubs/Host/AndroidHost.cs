@@ -22,7 +22,7 @@ public sealed class AndroidHost : IDisposable
     private readonly Screen _screen = new();
     private readonly Instrumentation _instrumentation = new();
     private readonly List<string> _toasts = new();
-    private readonly List<(Page Page, AlertArguments Alert)> _alerts = new();
+    private readonly List<AlertArguments> _alerts = new();
     private readonly Action<string> _print;
     private DeviceEssentials _device;
     private MainApplication _application;
@@ -76,7 +76,7 @@ public sealed class AndroidHost : IDisposable
 
     private Task<bool> DisplayAlert(Page page, AlertArguments alert)
     {
-        _alerts.Add((page, alert));
+        _alerts.Add(alert);
         return alert.Result.Task;
     }
 
@@ -90,7 +90,7 @@ public sealed class AndroidHost : IDisposable
             var lines = new List<string> { global::DrareNia.Host.Screen.Render(Items()) };
             if (_alerts.Count > 0)
             {
-                var (_, alert) = _alerts[0];
+                var alert = _alerts[0];
                 var buttons = new[] { alert.Cancel, alert.Accept }.Where(b => b != null);
                 lines.Add($"-- alert: {alert.Title} / {alert.Message} [{string.Join(" | ", buttons)}] --");
             }
@@ -159,7 +159,7 @@ public sealed class AndroidHost : IDisposable
             }
             case "answer":
                 if (_alerts.Count == 0) return "no alert to answer";
-                var (_, alert) = _alerts[0];
+                var alert = _alerts[0];
                 if (rest != alert.Accept && rest != alert.Cancel) return $"the alert has no button \"{rest}\"";
                 _alerts.RemoveAt(0);
                 alert.SetResult(rest == alert.Accept);

@@ -53,13 +53,15 @@ public sealed class Screen
         return names;
     }
 
+    private static readonly FieldInfo ScopeNames = typeof(NameScope).GetField("_names", BindingFlags.Instance | BindingFlags.NonPublic)!;
+
     private static string NameOf(Element e, Dictionary<Element, string> names)
     {
         if (names.TryGetValue(e, out var name)) return name;
         // Inside a template the name lives in the template's own name scope.
         for (Element p = e; p != null; p = p.Parent)
             if (NameScope.GetNameScope(p) is NameScope scope)
-                foreach (DictionaryEntry entry in (IDictionary)typeof(NameScope).GetField("_names", BindingFlags.Instance | BindingFlags.NonPublic)!.GetValue(scope)!)
+                foreach (DictionaryEntry entry in (IDictionary)ScopeNames.GetValue(scope)!)
                     if (entry.Value == e) return (string)entry.Key;
         return null;
     }

@@ -64,7 +64,6 @@ namespace Maui.GoogleMaps
     {
         public PinClickedEventArgs(Pin pin) { Pin = pin; }
         public Pin Pin { get; }
-        public bool Handled { get; set; }
     }
 
     public class Map : View
