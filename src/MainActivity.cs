@@ -2,6 +2,8 @@ using Android.App;
 using Android.Content;
 using Android.Content.PM;
 using Android.Net;
+using Android.OS;
+using Android.Runtime;
 
 namespace DrareNia;
 

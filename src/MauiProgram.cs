@@ -1,3 +1,4 @@
+using Android.Content.PM;
 using Maui.GoogleMaps.Hosting;
 using Microsoft.Maui.Controls.Hosting;
 using Microsoft.Maui.Hosting;

@@ -9,6 +9,8 @@ using System.Text.Json;
 using Microsoft.Maui;
 
 #if ANDROID
+using Android;
+using Android.Content.PM;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Storage;
 #else

@@ -85,13 +85,13 @@ namespace DrareNia {
 			}
 		}
 		
-		public partial class Style {
-			static Style() {
-				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
-			}
-			private Style() {
-			}
-		}
+        public partial class Style {
+            static Style() {
+                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+            private Style() {
+            }
+        }
 	}
 }
 #pragma warning restore 1591

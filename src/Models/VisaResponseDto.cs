@@ -31,7 +31,6 @@ namespace DrareNia.Models
     public class DataMap
     {
         public string CARD { get; set; }
-        public string ACTION_CODE { get; set; }
         public string NRO_CUOTA { get; set; }
         /// <summary>
         /// Transaction time as yyMMddHHmmss.
@@ -52,6 +51,5 @@ namespace DrareNia.Models
     public class Data
     {
         public string ACTION_CODE { get; set; }
-        public string ACTION_DESCRIPTION { get; set; }
     }
 }

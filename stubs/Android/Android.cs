@@ -5,7 +5,7 @@ using Microsoft.Maui.Hosting;
 
 namespace Android.Runtime
 {
-    public enum JniHandleOwnership { DoNotTransfer = 0, TransferLocalRef = 1, TransferGlobalRef = 2 }
+    public enum JniHandleOwnership { DoNotTransfer = 0 }
 
     public static class ResourceIdManager
     {
@@ -46,7 +46,7 @@ namespace Android.Content
     public class Intent
     {
         public Intent(string action) { Action = action; }
-        public string Action { get; set; }
+        public string Action { get; }
     }
 
     public class IntentFilter
@@ -139,8 +139,7 @@ namespace Android.App
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class IntentFilterAttribute : Attribute
     {
-        public IntentFilterAttribute(string[] actions) { Actions = actions; }
-        public string[] Actions { get; }
+        public IntentFilterAttribute(string[] actions) { }
     }
 
     public class Application : Android.Content.Context
@@ -179,13 +178,11 @@ namespace Microsoft.Maui
 
         protected abstract MauiApp CreateMauiApp();
 
-        public static MauiApplication Current { get; private set; }
         public IServiceProvider Services { get; protected set; }
         public IApplication Application { get; protected set; }
 
         public override void OnCreate()
         {
-            Current = this;
             IPlatformApplication.Current = this;
             Services = CreateMauiApp().Services;
             Application = (IApplication)Services.GetService(typeof(IApplication));

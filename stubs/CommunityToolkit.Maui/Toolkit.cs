@@ -38,11 +38,9 @@ namespace CommunityToolkit.Maui.Alerts
         public static event Action<Toast> Shown;
 
         public string Text { get; init; }
-        public ToastDuration Duration { get; init; }
-        public double TextSize { get; init; }
 
         public static Toast Make(string message, ToastDuration duration = ToastDuration.Short, double textSize = 14) =>
-            new Toast { Text = message, Duration = duration, TextSize = textSize };
+            new Toast { Text = message };
 
         public Task Show(CancellationToken token = default)
         {

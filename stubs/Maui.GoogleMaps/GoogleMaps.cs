@@ -14,7 +14,7 @@ namespace Maui.GoogleMaps.Hosting
 
 namespace Maui.GoogleMaps
 {
-    public enum MapType { Street, Satellite, Hybrid, None }
+    public enum MapType { Street }
 
     public readonly struct Position
     {
@@ -38,26 +38,21 @@ namespace Maui.GoogleMaps
 
     public sealed class BitmapDescriptor
     {
-        internal BitmapDescriptor(string id) { Id = id; }
-        public string Id { get; }
+        internal BitmapDescriptor() { }
     }
 
     public static class BitmapDescriptorFactory
     {
-        public static BitmapDescriptor FromBundle(string bundleName) => new BitmapDescriptor("bundle:" + bundleName);
-        public static BitmapDescriptor FromStream(Stream stream) => new BitmapDescriptor("stream:" + stream.Length + " bytes");
-        public static BitmapDescriptor DefaultMarker(Color color) => new BitmapDescriptor("default:" + color.ToArgbHex());
+        public static BitmapDescriptor FromBundle(string bundleName) => new BitmapDescriptor();
+        public static BitmapDescriptor FromStream(Stream stream) => new BitmapDescriptor();
+        public static BitmapDescriptor DefaultMarker(Color color) => new BitmapDescriptor();
     }
 
     public class Pin : BindableObject
     {
-        public static readonly BindableProperty LabelProperty = BindableProperty.Create(nameof(Label), typeof(string), typeof(Pin));
-        public static readonly BindableProperty PositionProperty = BindableProperty.Create(nameof(Position), typeof(Position), typeof(Pin), default(Position));
-        public static readonly BindableProperty IconProperty = BindableProperty.Create(nameof(Icon), typeof(BitmapDescriptor), typeof(Pin));
-
-        public string Label { get => (string)GetValue(LabelProperty); set => SetValue(LabelProperty, value); }
-        public Position Position { get => (Position)GetValue(PositionProperty); set => SetValue(PositionProperty, value); }
-        public BitmapDescriptor Icon { get => (BitmapDescriptor)GetValue(IconProperty); set => SetValue(IconProperty, value); }
+        public string Label { get; set; }
+        public Position Position { get; set; }
+        public BitmapDescriptor Icon { get; set; }
     }
 
     public class PinClickedEventArgs : EventArgs
@@ -68,9 +63,7 @@ namespace Maui.GoogleMaps
 
     public class Map : View
     {
-        public static readonly BindableProperty MapTypeProperty = BindableProperty.Create(nameof(MapType), typeof(MapType), typeof(Map), MapType.Street);
-
-        public MapType MapType { get => (MapType)GetValue(MapTypeProperty); set => SetValue(MapTypeProperty, value); }
+        public MapType MapType { get; set; }
 
         public IList<Pin> Pins { get; } = new ObservableCollection<Pin>();
 

@@ -26,7 +26,7 @@ namespace Serilog
 
 namespace Serilog.Sinks.Syslog
 {
-    public sealed class UdpSyslogSink : ILogEventSink, IDisposable
+    public sealed class UdpSyslogSink : ILogEventSink
     {
         private const int FacilityUser = 1;
         private readonly UdpClient _client = new();
@@ -71,7 +71,5 @@ namespace Serilog.Sinks.Syslog
                 // An unreachable log host loses the message, never the app's work.
             }
         }
-
-        public void Dispose() => _client.Dispose();
     }
 }

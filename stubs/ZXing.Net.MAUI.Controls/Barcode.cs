@@ -4,7 +4,7 @@ using Microsoft.Maui.Hosting;
 
 namespace ZXing.Net.Maui
 {
-    public enum BarcodeFormat { Code39, Code93, Code128, Ean8, Ean13, QrCode, Pdf417, DataMatrix, Itf }
+    public enum BarcodeFormat { Code39 }
 }
 
 namespace ZXing.Net.Maui.Controls
@@ -16,10 +16,7 @@ namespace ZXing.Net.Maui.Controls
 
     public class BarcodeGeneratorView : View
     {
-        public static readonly BindableProperty FormatProperty = BindableProperty.Create(nameof(Format), typeof(ZXing.Net.Maui.BarcodeFormat), typeof(BarcodeGeneratorView), ZXing.Net.Maui.BarcodeFormat.QrCode);
-        public static readonly BindableProperty ValueProperty = BindableProperty.Create(nameof(Value), typeof(string), typeof(BarcodeGeneratorView));
-
-        public ZXing.Net.Maui.BarcodeFormat Format { get => (ZXing.Net.Maui.BarcodeFormat)GetValue(FormatProperty); set => SetValue(FormatProperty, value); }
-        public string Value { get => (string)GetValue(ValueProperty); set => SetValue(ValueProperty, value); }
+        public ZXing.Net.Maui.BarcodeFormat Format { get; set; }
+        public string Value { get; set; }
     }
 }
