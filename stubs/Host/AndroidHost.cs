@@ -1,6 +1,7 @@
 // Part of the host stand-in (stand-in for the Android device): starts the app as Android does
 // (MainApplication, then the MainLauncher activity) and plays the person's input. The console
 // program (Program.cs) and the tests drive it the same way: a command in, the screen out.
+using System.Globalization;
 using System.Reflection;
 using Android.App;
 using Android.Content;
@@ -111,7 +112,11 @@ public sealed class AndroidHost : IDisposable
         var words = command.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return;
         string verb = words[0].ToLowerInvariant(), rest = words.Length > 1 ? words[1].Trim() : "";
-        string error = _looper.Invoke(() => Execute(verb, rest));
+        string error = _looper.Invoke(() =>
+        {
+            LayOut();
+            return Execute(verb, rest);
+        });
         if (error != null) _print(error);
         if (!_looper.WaitIdle(SettleTimeout)) _print("(the app is still busy)");
         if (verb == "screen") _print(Screen());
@@ -125,7 +130,47 @@ public sealed class AndroidHost : IDisposable
             case "quit":
                 return null;
             case "tap":
-                return Tap(rest);
+                return Tap(rest, 1);
+            case "doubletap":
+                return Tap(rest, 2);
+            case "drag":
+            {
+                // Started, one update with the totals, completed: the drag as MAUI's pan handler reports it.
+                var (target, d) = Numbers(rest, 2);
+                return WithGesture<PanGestureRecognizer>(target, (view, pan) =>
+                {
+                    IPanGestureController controller = pan;
+                    controller.SendPanStarted(view, 1);
+                    controller.SendPan(view, d[0], d[1], 1);
+                    controller.SendPanCompleted(view, 1);
+                });
+            }
+            case "pinch":
+            {
+                var (target, scale) = Numbers(rest, 1);
+                return WithGesture<PinchGestureRecognizer>(target, (view, pinch) =>
+                {
+                    IPinchGestureController controller = pinch;
+                    controller.SendPinchStarted(view, new Point(0.5, 0.5));
+                    controller.SendPinch(view, scale[0], new Point(0.5, 0.5));
+                    controller.SendPinchEnded(view);
+                });
+            }
+            case "scroll":
+            {
+                var (target, y) = Numbers(rest, 1);
+                if (target == null) return "a target and its numbers are needed";
+                var (item, error) = Find(target);
+                if (error != null) return error;
+                // The scroll view the target is in (or is) scrolls to Y; as on a phone, only a change is reported.
+                for (Element e = item.Element; e != null; e = e.Parent)
+                    if (e is ScrollView scrollView)
+                    {
+                        ((IScrollViewController)scrollView).SetScrolledPosition(scrollView.ScrollX, y[0]);
+                        return null;
+                    }
+                return $"{target} is not in a scroll view";
+            }
             case "type":
             {
                 var (target, text) = LastWord(rest, allowEmpty: true);
@@ -179,6 +224,18 @@ public sealed class AndroidHost : IDisposable
         }
     }
 
+    // What the person acts on has been laid out on the display, as Android does before each frame.
+    private void LayOut()
+    {
+        var display = DeviceDisplay.Current.MainDisplayInfo;
+        var bounds = new Rect(0, 0, display.Width / display.Density, display.Height / display.Density);
+        foreach (IView view in Popup.Open.Prepend<Element>(CurrentPage).OfType<IView>())
+        {
+            view.Measure(bounds.Width, bounds.Height);
+            view.Arrange(bounds);
+        }
+    }
+
     private static (string Target, string Value) LastWord(string rest, bool allowEmpty = false)
     {
         // "type dniEntry 12345678": the target is the first word; a quoted target may hold spaces.
@@ -189,6 +246,15 @@ public sealed class AndroidHost : IDisposable
         }
         var parts = rest.Split(' ', 2);
         return (parts[0], parts.Length > 1 ? parts[1] : (allowEmpty ? "" : null));
+    }
+
+    private static (string Target, double[] Numbers) Numbers(string rest, int count)
+    {
+        // "drag Toca para ver información del agente 0 -200": the target is what the last numbers leave.
+        var words = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length <= count) return (null, null);
+        var numbers = words[^count..].Select(w => double.TryParse(w, NumberStyles.Float, CultureInfo.InvariantCulture, out double v) ? v : double.NaN).ToArray();
+        return numbers.Any(double.IsNaN) ? (null, null) : (string.Join(' ', words[..^count]).Trim('"'), numbers);
     }
 
     private (ScreenItem Item, string Error) Find(string target)
@@ -215,7 +281,7 @@ public sealed class AndroidHost : IDisposable
         return null;
     }
 
-    private string Tap(string target)
+    private string Tap(string target, int taps)
     {
         var (item, error) = Find(target);
         if (error != null) return error;
@@ -235,22 +301,41 @@ public sealed class AndroidHost : IDisposable
                 ((IButtonController)imageButton).SendClicked();
                 return null;
         }
-        // A tap lands on the nearest element with a tap gesture, else selects the list row it is in.
-        for (Element e = item.Element; e != null && e is not Page && e is not Popup; e = e.Parent)
+        // A tap lands on the nearest element with a tap gesture of that many taps, else selects the list row it is in.
+        var tapped = GestureOn<TapGestureRecognizer>(item.Element, gesture => gesture.NumberOfTapsRequired == taps);
+        if (tapped.View != null)
         {
-            if (e is View view && global::DrareNia.Host.Screen.HasTap(view))
-            {
-                foreach (var gesture in view.GestureRecognizers.OfType<TapGestureRecognizer>())
-                    SendTapped.Invoke(gesture, new object[] { view, null });
-                return null;
-            }
+            foreach (var gesture in tapped.Gestures)
+                SendTapped.Invoke(gesture, new object[] { tapped.View, null });
+            return null;
         }
-        if (item.Cell is { } cell)
+        if (item.Cell is { } cell && taps == 1)
         {
             cell.List.SelectedItem = cell.Item;
             return null;
         }
-        return $"{target} cannot be tapped";
+        return $"{target} cannot be {(taps == 1 ? "tapped" : "double-tapped")}";
+    }
+
+    /// <summary>The nearest element, from the target up, with gestures of the kind; the gesture goes to that element.</summary>
+    private static (View View, List<T> Gestures) GestureOn<T>(Element element, Func<T, bool> accepts) where T : IGestureRecognizer
+    {
+        for (Element e = element; e != null && e is not Page && e is not Popup; e = e.Parent)
+            if (e is View view && view.GestureRecognizers.OfType<T>().Where(accepts).ToList() is { Count: > 0 } gestures)
+                return (view, gestures);
+        return (null, null);
+    }
+
+    private string WithGesture<T>(string target, Action<View, T> act) where T : IGestureRecognizer
+    {
+        if (target == null) return "a target and its numbers are needed";
+        var (item, error) = Find(target);
+        if (error != null) return error;
+        var (view, gestures) = GestureOn<T>(item.Element, _ => true);
+        if (view == null) return $"{target} has no {typeof(T).Name.Replace("GestureRecognizer", "").ToLowerInvariant()} gesture";
+        if (!view.IsEnabled) return $"{target} is disabled";
+        foreach (var gesture in gestures) act(view, gesture);
+        return null;
     }
 
     private static readonly MethodInfo SendTapped = typeof(TapGestureRecognizer)

@@ -178,13 +178,17 @@ public sealed class DeviceLocation : IGeolocation
     public event EventHandler<GeolocationListeningFailedEventArgs> ListeningFailed { add { } remove { } }
 }
 
+/// <summary>The installed package's identity: what the app's build sets (ApplicationId, ApplicationTitle, ApplicationDisplayVersion, ApplicationVersion).</summary>
 public sealed class DeviceAppInfo : IAppInfo
 {
-    public string PackageName => "com.dordelix.app";
-    public string Name => "Mi DORDELIX";
-    public string VersionString => "1.0." + BuildString;
-    public Version Version => new(1, 0, int.Parse(BuildString));
-    public string BuildString => "1";
+    private static readonly Dictionary<string, string> Package = typeof(MainApplication).Assembly
+        .GetCustomAttributes<AssemblyMetadataAttribute>().ToDictionary(a => a.Key, a => a.Value);
+
+    public string PackageName => Package["ApplicationId"];
+    public string Name => Package["ApplicationTitle"];
+    public string VersionString => Package["ApplicationDisplayVersion"];
+    public Version Version => Version.Parse(VersionString);
+    public string BuildString => Package["ApplicationVersion"];
     public void ShowSettingsUI() => Console.WriteLine("[settings] " + PackageName);
     public AppTheme RequestedTheme => AppTheme.Light;
     public AppPackagingModel PackagingModel => AppPackagingModel.Packaged;

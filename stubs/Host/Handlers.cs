@@ -22,6 +22,19 @@ public sealed class StandInViewHandler : ViewHandler<IView, object>
 
     protected override object CreatePlatformView() => new object();
 
+    // The platform's layout pass: a layout measures and arranges its children; any view takes its
+    // requested size. Text and images have no size of their own, since nothing is drawn.
+    public override Size GetDesiredSize(double widthConstraint, double heightConstraint)
+    {
+        var size = VirtualView is ICrossPlatformLayout layout ? layout.CrossPlatformMeasure(widthConstraint, heightConstraint) : Size.Zero;
+        return new Size(VirtualView.Width >= 0 ? VirtualView.Width : size.Width, VirtualView.Height >= 0 ? VirtualView.Height : size.Height);
+    }
+
+    public override void PlatformArrange(Rect frame)
+    {
+        if (VirtualView is ICrossPlatformLayout layout) layout.CrossPlatformArrange(new Rect(Point.Zero, frame.Size));
+    }
+
     public override void Invoke(string command, object args = null)
     {
         base.Invoke(command, args);

@@ -191,6 +191,10 @@ public sealed class Screen
                 break;
         }
         if (name != null) keys.Insert(0, name);
+        // Where a gesture has zoomed or moved the element.
+        if (e is VisualElement { Scale: not 1 } scaled) line += " scale " + scaled.Scale.ToString(CultureInfo.InvariantCulture);
+        if (e is VisualElement moved && (moved.TranslationX != 0 || moved.TranslationY != 0))
+            line += FormattableString.Invariant($" moved {moved.TranslationX},{moved.TranslationY}");
         var item = new ScreenItem { Element = e, Line = line, Depth = depth, Cell = cell };
         item.Keys.AddRange(keys);
         return item;

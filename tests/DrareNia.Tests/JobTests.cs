@@ -212,10 +212,13 @@ public class JobTests
         Assert.Contains("picker PickerUnidad [*Zona centro* | Zona punchana]", screen);
         Assert.Contains("map _map camera -3.7502, -73.2471 zoom 15; pins: Agente plaza de armas (-3.7491, -73.2445); Bodega san martín (-3.7502, -73.2471)", screen);
         Assert.DoesNotContain("DATOS DEL AGENTE", screen);
+        Assert.Contains("\"DATOS DEL AGENTE\"", device.Do("drag Toca para ver información del agente 0 -200"));
+        Assert.DoesNotContain("DATOS DEL AGENTE", device.Do("drag DATOS DEL AGENTE 0 30"));
         screen = device.Do("tap Agente plaza de armas");
         Assert.Contains("\"DATOS DEL AGENTE\"", screen);
         Assert.Contains("\"Jr. Próspero 210\"", screen);
         Assert.Contains("\"Lunes a sábado de 8:00 a 20:00\"", screen);
+        Assert.DoesNotContain("DATOS DEL AGENTE", device.Do("scroll DATOS DEL AGENTE 120", "scroll DATOS DEL AGENTE 0"));
     }
 
     [Fact]
@@ -289,6 +292,8 @@ public class JobTests
         using var device = Device.Start();
         var screen = device.Do("tap Afiliación al Recibo Digital", "tap ¿Donde ver número de suministro?");
         Assert.Contains("-- popup VerNroSuministro --", screen);
+        Assert.Contains("image recibo.png scale 4 moved 40,-20", device.Do("pinch recibo.png 6", "drag recibo.png 40 -20", "tap recibo.png"));
+        Assert.Contains("image recibo.png\n", device.Do("doubletap recibo.png").ReplaceLineEndings("\n"));
         device.Do("tap BtnCerrar", "tap Términos y Condiciones.");
         Assert.Contains("[launcher] https://www.recibo-portal.example/app-afiliacion-recibo-digital/terminos-condiciones", device.Printed);
         screen = device.Do("type TxtNroSuministro 2000789", "type TxtNroIdentidad 41234567", "type TxtCorreo rosa.torres@correo.example",
