@@ -194,9 +194,8 @@ public partial class AfiliacionReciboDigital : ContentPage
                 if (!string.IsNullOrWhiteSpace(respuesta.value.razonSocial))
                 {
                     TxtRazonSocialRuc.Text = respuesta.value.razonSocial;
-                    // The RUC lookup fills the representative field from tipoContribuyente. The
-                    // user can still edit it before submitting.
-                    TxtRepresentanteRuc.Text = respuesta.value.tipoContribuyente;
+                    // The RUC lookup gives no representative, so the user types one in.
+                    TxtRepresentanteRuc.Text = string.Empty;
                     SetBtnAfiliarEnabled(true);
 
                     #region Animación lblPlaceholder
@@ -415,7 +414,7 @@ public partial class AfiliacionReciboDigital : ContentPage
         // The service receives the document type as a code: 1 for DNI, 2 for RUC.
         crearClienteDto.tipoDocumento = tipoDoc == "DNI" ? 1 : 2;
         crearClienteDto.nroDocumento = TxtNroIdentidad.Text.Trim();
-        crearClienteDto.nroSuministro = Convert.ToInt32(TxtNroSuministro.Text.Trim());
+        crearClienteDto.nroSuministro = Convert.ToInt64(TxtNroSuministro.Text.Trim());
 
         // The notification recipient is always the contact email just entered, whichever document
         // type is used.

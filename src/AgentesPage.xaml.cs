@@ -93,13 +93,13 @@ public partial class AgentesPage : ContentPage
         _agentesViewModel.LoadSedes();
         _agentesViewModel.LoadAgentes();
 
-        await _agentesViewModel.GetCurrentLocationAsync(_map);
+        var currentPosition = await _agentesViewModel.GetCurrentLocationAsync(_map);
 
         //LOCACION PARA PRUEBAS RAPIDAS
         Position position = new Position(-3.743673, -73.251632);
-        // This move runs after the current-location call, so the camera ends on this fixed
-        // position.
-        await _map.MoveCamera(CameraUpdateFactory.NewPositionZoom(position, 15));
+        // Without a location fix the camera goes to this fixed position instead.
+        if (currentPosition == null)
+            await _map.MoveCamera(CameraUpdateFactory.NewPositionZoom(position, 15));
 
         base.OnAppearing();
     }
@@ -260,7 +260,7 @@ public partial class AgentesPage : ContentPage
                     double newY = _startingY + e.TotalY;
 
                     // Limitar el movimiento
-                    if (newY < 0 && newY <= -SlidingGrid.Height)
+                    if (newY < 0)
                     {
                         MovableContent.TranslationY = Math.Max(newY, -SlidingGrid.Height);
                     }

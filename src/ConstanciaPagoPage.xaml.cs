@@ -88,7 +88,7 @@ public partial class ConstanciaPagoPage : ContentPage
                 // Establecer la posición del stream para leer desde el inicio
                 stream.Seek(0, SeekOrigin.Begin);
 
-                var bitmap = SKBitmap.Decode(stream);
+                using var bitmap = SKBitmap.Decode(stream);
 
                 using (var image = SKImage.FromBitmap(bitmap))
                 using (var data = image.Encode(SKEncodedImageFormat.Png, 100))
@@ -97,9 +97,10 @@ public partial class ConstanciaPagoPage : ContentPage
                     var imagePath = Path.Combine(FileSystem.Current.CacheDirectory, "constancia_pago.png");
                     // The same cache file name is reused on every share, so each capture
                     // overwrites the previous receipt image.
-                    using (var fileStream = File.OpenWrite(imagePath))
+                    using (var fileStream = File.Create(imagePath))
                     {
                         data.SaveTo(fileStream);
+                        fileStream.Close();
 
                         // Compartir la imagen
                         var shareFile = new ShareFileRequest
@@ -107,8 +108,7 @@ public partial class ConstanciaPagoPage : ContentPage
                             Title = "Compartir Imagen",
                             File = new ShareFile(imagePath)
                         };
-                        // Sharing happens while the file stream is still open, before the written
-                        // data is flushed and closed.
+                        // The file is closed above, so the receiving app gets the whole image.
                         await Share.Default.RequestAsync(shareFile);
                     }
                 }
@@ -118,6 +118,7 @@ public partial class ConstanciaPagoPage : ContentPage
         {
             // Manejo de errores
             Console.WriteLine("Error al compartir el control: " + ex.Message);
+            await Application.Current.MainPage.DisplayAlert("Error", "Ocurrió un error al intentar compartir: " + ex.Message, "OK");
         }
     }
 }

@@ -143,7 +143,7 @@ namespace DrareNia
 
                 // Any non-null reply whose code is not "0000" is shown as "no debt"; a null reply
                 // gets the same toast.
-                if (user != null && user.RESPUESTA.Codigo.Equals("0000"))
+                if (user != null && user.RESPUESTA?.Codigo == "0000")
                 {
                     var toast = Toast.Make("Login suministro correcto.", ToastDuration.Long, 12);
                     await toast.Show();

@@ -50,7 +50,7 @@ public partial class MenuOpcionesPage : ContentPage
         base.OnAppearing();
         string version = AppInfo.BuildString;
         Log.Information("Versión de la app: " + version);
-        versionDto = GetVersionMiDordelix();
+        versionDto = await GetVersionMiDordelix();
 
         if (versionDto == null)
         {
@@ -61,7 +61,8 @@ public partial class MenuOpcionesPage : ContentPage
         {
             if (Convert.ToInt16(version) < Convert.ToInt16(versionDto.version))
             {
-                await DisplayAlert("App Mi DORDELIX", "Hay una nueva versión disponible. ¿Desea actualizarla ahora?", "Aceptar");
+                if (!await DisplayAlert("App Mi DORDELIX", "Hay una nueva versión disponible. ¿Desea actualizarla ahora?", "Aceptar", "Cancelar"))
+                    return;
                 var storeLink = ConfigHelper.URL_PLAY_STORE;
                 try
                 {
@@ -165,17 +166,17 @@ public partial class MenuOpcionesPage : ContentPage
         }
     }
 
-    VersionDto GetVersionMiDordelix()
+    async Task<VersionDto> GetVersionMiDordelix()
     {
         VersionDto versionDto = null;
         try
         {
             var client = new HttpClient();
-            var response = client.GetAsync(ConfigHelper.URL_VERSION_APP).Result;
+            var response = await client.GetAsync(ConfigHelper.URL_VERSION_APP);
 
             if (response.IsSuccessStatusCode)
             {
-                var content = response.Content.ReadAsStringAsync().Result;
+                var content = await response.Content.ReadAsStringAsync();
                 versionDto = JsonSerializer.Deserialize<VersionDto>(content);
             }
         }

@@ -50,7 +50,7 @@ public partial class PagarReciboPage : ContentPage
 
         // Only code "0000" opens the bill details; a null response or any other code shows the
         // no-debt message.
-        if ((response != null && response.RESPUESTA.Codigo.Equals("0000")))
+        if ((response != null && response.RESPUESTA?.Codigo == "0000"))
         {
             await Navigation.PushAsync(new PagarReciboDetallePage(response));
         }

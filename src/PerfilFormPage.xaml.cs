@@ -45,11 +45,10 @@ public partial class PerfilFormPage : ContentPage
     protected override bool OnBackButtonPressed()
     {
         
-        // Returning true cancels the default pop, so the page never leaves through back; it pushes
-        // a new PerfilPage instead, which grows the navigation stack on every back press.
+        // Returning true cancels the default pop; the page pops itself back to its PerfilPage.
         MainThread.BeginInvokeOnMainThread(async () =>
         {
-            await Navigation.PushAsync(new PerfilPage(_userDto));
+            await Navigation.PopAsync();
         });
 
         return true;
@@ -57,7 +56,7 @@ public partial class PerfilFormPage : ContentPage
 
     async private void BtnCancelar_Clicked(object sender, EventArgs e)
     {
-        await Navigation.PushAsync(new PerfilPage(_userDto));
+        await Navigation.PopAsync();
     }
 
     async private void BtnModificar_Clicked(object sender, EventArgs e)

@@ -62,13 +62,12 @@ public partial class PerfilReciboActualPage : ContentPage
     protected override bool OnBackButtonPressed()
     {
 
-        // Navigation is async but this override must return synchronously, so the push is queued
+        // Navigation is async but this override must return synchronously, so the pop is queued
         // on the main thread.
         MainThread.BeginInvokeOnMainThread(async () =>
         {
-            // Back goes forward to a new contract list page rather than popping, so each back
-            // press adds another page to the stack.
-            await Navigation.PushAsync(new PerfilPage(_userDto));
+            // Back pops to the contract list page this page was opened from.
+            await Navigation.PopAsync();
         });
 
         // Retornar true para evitar que el sistema realice la acción predeterminada de retroceso.
@@ -79,7 +78,7 @@ public partial class PerfilReciboActualPage : ContentPage
 
     private async void BtnVolver_Clicked(object sender, EventArgs e)
     {
-        await Navigation.PushAsync(new PerfilPage(_userDto));
+        await Navigation.PopAsync();
     }
 
 
@@ -111,7 +110,7 @@ public partial class PerfilReciboActualPage : ContentPage
                 await Navigation.PushAsync(new ConsumosPage(_suministro));
                 break;
             case "Volver":
-                await Navigation.PushAsync(new PerfilPage(_userDto));
+                await Navigation.PopAsync();
                 break;
 
         }

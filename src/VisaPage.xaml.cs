@@ -40,7 +40,7 @@ public partial class VisaPage : ContentPage
         var loading = new Loading();
         this.ShowPopup(loading);
 
-        var operacion = await _pagosService.CrearOperacion(Convert.ToInt32(suministro), _visaViewModel.PagarTotal);
+        var operacion = await _pagosService.CrearOperacion(Convert.ToInt64(suministro), _visaViewModel.PagarTotal);
         var token = operacion == null ? string.Empty : await _pagosService.ObtenerToken();
         if (string.IsNullOrEmpty(token))
         {

@@ -11,8 +11,7 @@ public partial class VisaTyC : Popup
     public VisaTyC()
     {
         InitializeComponent();
-        // The page loads over plain HTTP.
-        webViewTyC.Source = "http://www1.terms.example/app/";
+        webViewTyC.Source = "https://www1.terms.example/app/";
         DisplayInfo mainDisplayInfo = DeviceDisplay.MainDisplayInfo;
 
         // Extract the desired properties from DisplayInfo

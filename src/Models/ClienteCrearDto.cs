@@ -17,7 +17,7 @@ namespace DrareNia.Models
         public string? nroDocumentoRepresentante { get; set; }
         public string? correo { get; set; }
         public string? celular { get; set; }
-        public int nroSuministro { get; set; }
+        public long nroSuministro { get; set; }
         public string? para { get; set; }
         public string? asunto { get; set; }
     }

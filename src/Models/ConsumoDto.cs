@@ -7,7 +7,7 @@ namespace DrareNia.Models
     {
         public string MES { get; set; }
         public string Tarifa { get; set; }
-        public int CONTRATO { get; set; }
+        public long CONTRATO { get; set; }
         public float consumo { get; set; }
         public float TotalMes { get; set; }
         public float TotalFac { get; set; }

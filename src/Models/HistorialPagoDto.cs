@@ -10,7 +10,7 @@ namespace DrareNia.Models
         public string sFechaPago { get; set; }
         public float Importe { get; set; }
         public string CentroPago { get; set; }
-        public int CONTRATO { get; set; }
+        public long CONTRATO { get; set; }
         public string sFecha { get; set; }
         public string sHora { get; set; }
     }

@@ -7,7 +7,7 @@ namespace DrareNia.Models
     {
         public int IdOrdenPago { get; set; }
         public string NroOrden { get; set; }
-        public int Suministro { get; set; }
+        public long Suministro { get; set; }
         public decimal Importe { get; set; }
     }
 }

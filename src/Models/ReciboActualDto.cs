@@ -6,7 +6,7 @@ namespace DrareNia.Models
     /// </summary>
     public class ReciboActualDto
     {
-        public int Suministro { get; set; }
+        public long Suministro { get; set; }
         public string NOMBRES { get; set; }
         public string DIRECCION { get; set; }
         public string TARIFA { get; set; }

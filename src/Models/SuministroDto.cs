@@ -13,10 +13,10 @@ namespace DrareNia.Models
         public string IdRuta { get; set; }
         public string CodigoRuta { get; set; }
         /// <summary>
-        /// CONTRATO and Resultado are int, so the JSON for these must be a number, not a quoted
+        /// CONTRATO and Resultado are numbers, so the JSON for these must be a number, not a quoted
         /// string.
         /// </summary>
-        public int CONTRATO { get; set; }
+        public long CONTRATO { get; set; }
         public string NOMBRES { get; set; }
         public string EMAIL { get; set; }
         public string DIRECCION { get; set; }

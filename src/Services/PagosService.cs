@@ -18,7 +18,7 @@ namespace DrareNia.Services
         /// Creates the payment order for the amount; its NroOrden is the purchase number. Null on
         /// failure.
         /// </summary>
-        public async Task<OperacionSuministroDto> CrearOperacion(int suministro, decimal importe)
+        public async Task<OperacionSuministroDto> CrearOperacion(long suministro, decimal importe)
         {
             OperacionSuministroDto result = null!;
             try

@@ -97,8 +97,8 @@ namespace DrareNia.ViewModels
         public async void LoadPlaces(Map map, List<AgenteDto> lstMarcadores)
         {
             map.Pins.Clear();
-            // The handler is attached on every call, so calling LoadPlaces more than once on the
-            // same map raises OnPinClicked multiple times per tap.
+            // Detached first, so calling LoadPlaces again on the same map keeps one handler.
+            map.PinClicked -= OnPinClicked;
             map.PinClicked += OnPinClicked;
 
             // Pins are cleared before this check, so an empty or null list leaves the map blank

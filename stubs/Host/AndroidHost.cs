@@ -231,6 +231,9 @@ public sealed class AndroidHost : IDisposable
         var bounds = new Rect(0, 0, display.Width / display.Density, display.Height / display.Density);
         foreach (IView view in Popup.Open.Prepend<Element>(CurrentPage).OfType<IView>())
         {
+            // Each view on it has its platform view, as the platform creates them for a page's tree.
+            foreach (var child in ((IVisualTreeElement)view).GetVisualTreeDescendants().OfType<IView>().Where(v => v.Handler == null))
+                child.ToHandler(_window.Handler.MauiContext);
             view.Measure(bounds.Width, bounds.Height);
             view.Arrange(bounds);
         }

@@ -66,12 +66,12 @@ public static class CompanyServer
         api.MapGet("/ListarPagos", (string contrato) => Lock(() => (Data.Suministro(contrato)?.recibos ?? new()).Where(r => r.Pagado)
             .OrderByDescending(r => r.Mes).Select(r => new
             {
-                MesCanc = r.Periodo, sFechaPago = r.FechaPago, Importe = r.importe, CentroPago = r.centroPago, CONTRATO = int.Parse(contrato)
+                MesCanc = r.Periodo, sFechaPago = r.FechaPago, Importe = r.importe, CentroPago = r.centroPago, CONTRATO = long.Parse(contrato)
             }).ToList()));
         api.MapGet("/ListarConsumo", (string contrato) => Lock(() => (Data.Suministro(contrato)?.recibos ?? new()).OrderByDescending(r => r.Mes)
             .Select(r => new
             {
-                MES = r.Periodo, Tarifa = Data.Suministro(contrato).tarifa, CONTRATO = int.Parse(contrato), consumo = r.kwh,
+                MES = r.Periodo, Tarifa = Data.Suministro(contrato).tarifa, CONTRATO = long.Parse(contrato), consumo = r.kwh,
                 TotalMes = r.importe, TotalFac = r.importe, pagado = r.Pagado ? r.importe : 0, sFECHPAGO = r.FechaPago ?? ""
             }).ToList()));
         api.MapGet("/ReciboActual", (string contrato) => Lock(() =>
@@ -187,7 +187,7 @@ public static class CompanyServer
         clientes.MapPost("/afiliar", (JsonObject body) => Lock(() =>
         {
             string documento = (string)body["nroDocumento"];
-            int contrato = (int)body["nroSuministro"];
+            long contrato = (long)body["nroSuministro"];
             if (Data.afiliaciones.Any(a => a.contrato == contrato && a.activa))
                 return new { status = true, value = -1, msg = "Cliente ya se encuentra registrado" };
             if (Data.afiliaciones.Any(a => a.contrato == contrato && a.documento == documento && !a.activa))

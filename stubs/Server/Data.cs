@@ -53,7 +53,7 @@ public sealed class Usuario
 
 public sealed class Suministro
 {
-    public int CONTRATO { get; set; }
+    public long CONTRATO { get; set; }
     public string dni { get; set; }
     public string NOMBRES { get; set; }
     public string EMAIL { get; set; }
@@ -102,7 +102,7 @@ public sealed class Afiliacion
 {
     public int id { get; set; }
     public string documento { get; set; }
-    public int contrato { get; set; }
+    public long contrato { get; set; }
     public bool activa { get; set; }
 }
 
@@ -110,6 +110,6 @@ public sealed class Orden
 {
     public int IdOrdenPago { get; set; }
     public string NroOrden { get; set; }
-    public int Suministro { get; set; }
+    public long Suministro { get; set; }
     public decimal Importe { get; set; }
 }

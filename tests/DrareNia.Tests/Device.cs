@@ -51,6 +51,9 @@ public sealed class Device : IDisposable
         return _host.Screen();
     }
 
+    /// <summary>How many pages the navigation holds, the one shown included.</summary>
+    public int PagesOpen => _host.CurrentPage.Navigation.NavigationStack.Count;
+
     public void StopServer() => _server.StopAsync().GetAwaiter().GetResult();
 
     public void Dispose()

@@ -34,7 +34,7 @@ public class JobTests
         foreach (var entry in new[] { "Mi Dordelix", "Pagar mi recibo", "Agentes", "Fonoservicio", "Calcula tu consumo", "Compartir app", "Acerca Mi Dordelix", "Afiliación al Recibo Digital" })
             Assert.Contains($"\"{entry}\"", screen);
         Assert.DoesNotContain("[8]", screen);
-        Assert.Contains("-- alert: App Mi DORDELIX / Hay una nueva versión disponible. ¿Desea actualizarla ahora? [Aceptar] --", screen);
+        Assert.Contains("-- alert: App Mi DORDELIX / Hay una nueva versión disponible. ¿Desea actualizarla ahora? [Cancelar | Aceptar] --", screen);
         device.Do("answer Aceptar");
         Assert.Contains("[launcher] https://play.google.com/store/apps/details?id=com.dordelix.app", device.Printed);
 
@@ -106,6 +106,7 @@ public class JobTests
     {
         using var device = Device.Start();
         device.Do(Login);
+        int contractsPages = device.PagesOpen;
         var screen = device.Do("tap 1000123");
         Assert.Contains("\"Suministro: 1000123\"", screen);
         foreach (var entry in new[] { "Recibo Actual", "Historial de Pagos", "Mis Consumos kW/h", "Volver a mis contratos" })
@@ -117,6 +118,7 @@ public class JobTests
         Assert.Contains("\"128.40\"", device.Do("back", "tap Mis Consumos kW/h"));
         Assert.Contains("(ReciboActualPage)", device.Do("back", "tap Recibo Actual"));
         Assert.Contains("(PerfilPage)", device.Do("back", "tap Volver a mis contratos"));
+        Assert.Equal(contractsPages, device.PagesOpen);
         Assert.Contains("userId", File.ReadAllText(Path.Combine(device.DataFolder, "preferences.json")));
         Assert.Contains("(MenuOpcionesPage)", device.Do("tap BtnSalir"));
         Assert.DoesNotContain("userId", File.ReadAllText(Path.Combine(device.DataFolder, "preferences.json")));
@@ -127,11 +129,14 @@ public class JobTests
     {
         using var device = Device.Start();
         device.Do(Login);
+        int contractsPages = device.PagesOpen;
         var screen = device.Do("tap BtnPerfil");
         Assert.Contains("entry TxtEmail [] \"juan.perez@correo.example\"", screen);
         screen = device.Do("type TxtClave 4321", "type TxtTelefono 999888777", "tap BtnModificar");
         Assert.Contains("toast: Se actualizaron los datos con éxito.", screen);
-        device.Do("tap BtnCancelar", "tap BtnSalir", "tap Mi Dordelix", "type dniEntry 45678912", "type _passwordEntry 4321");
+        Assert.Contains("(PerfilPage)", device.Do("tap BtnCancelar"));
+        Assert.Equal(contractsPages, device.PagesOpen);
+        device.Do("tap BtnSalir", "tap Mi Dordelix", "type dniEntry 45678912", "type _passwordEntry 4321");
         Assert.Contains("(PerfilPage)", device.Do("tap Ingresar a Mi DORDELIX"));
         device.StopServer();
         Assert.Contains("toast: No se pudo actualizar los datos.", device.Do("tap BtnPerfil", "tap BtnModificar"));
@@ -181,7 +186,9 @@ public class JobTests
         Assert.Contains("button \"Pagar S/. 136.75\" BtnPagar", screen);
         Assert.Contains("button \"Pagar S/. 205.35\" BtnPagar", device.Do("check ChkParcial#2"));
         Assert.Contains("Ingrese DNI.", device.Do("tap BtnPagar"));
-        Assert.Contains("-- popup VisaTyC --", device.Do("answer OK", "type EntryDNI 45678912", "tap BtnPagar"));
+        screen = device.Do("answer OK", "type EntryDNI 45678912", "tap BtnPagar");
+        Assert.Contains("-- popup VisaTyC --", screen);
+        Assert.Contains("webview webViewTyC https://", screen);
         Assert.Contains("(PagarReciboDetallePage)", device.Do("tap Cancelar"));
         screen = device.Do("tap BtnPagar", "tap Aceptar");
         Assert.Contains("(VisaPage)", screen);
@@ -208,7 +215,10 @@ public class JobTests
     public void AgentsMapShowsTheUnitsAgentsAndTheTappedOnesDetails()
     {
         using var device = Device.Start();
-        var screen = device.Do("tap Agentes", "pick PickerSede Iquitos", "pick PickerUnidad Zona centro", "tap Filtrar");
+        Environment.SetEnvironmentVariable("DEVICE_LOCATION", "-3.76,-73.26");
+        try { Assert.Contains("map _map camera -3.76, -73.26 zoom 15", device.Do("tap Agentes")); }
+        finally { Environment.SetEnvironmentVariable("DEVICE_LOCATION", null); }
+        var screen = device.Do("pick PickerSede Iquitos", "pick PickerUnidad Zona centro", "tap Filtrar");
         Assert.Contains("picker PickerUnidad [*Zona centro* | Zona punchana]", screen);
         Assert.Contains("map _map camera -3.7502, -73.2471 zoom 15; pins: Agente plaza de armas (-3.7491, -73.2445); Bodega san martín (-3.7502, -73.2471)", screen);
         Assert.DoesNotContain("DATOS DEL AGENTE", screen);
@@ -218,6 +228,7 @@ public class JobTests
         Assert.Contains("\"DATOS DEL AGENTE\"", screen);
         Assert.Contains("\"Jr. Próspero 210\"", screen);
         Assert.Contains("\"Lunes a sábado de 8:00 a 20:00\"", screen);
+        Assert.Contains("stacklayout MovableContent moved 0,-30", device.Do("drag DATOS DEL AGENTE 0 -30"));
         Assert.DoesNotContain("DATOS DEL AGENTE", device.Do("scroll DATOS DEL AGENTE 120", "scroll DATOS DEL AGENTE 0"));
     }
 
@@ -284,6 +295,11 @@ public class JobTests
         screen = device.Do("answer OK", "check ChkTyC", "tap BtnAfiliar");
         Assert.Contains("-- alert: Confirmación / Cliente afiliado correctamente. [OK] --", screen);
         Assert.Contains("Nro. de suministro ya se encuentra registrado.", device.Do("answer OK", "type TxtNroSuministro 1000123"));
+
+        CompanyServer.Data.suministros.Add(new Suministro { CONTRATO = 4100000001, recibos = new() });
+        screen = device.Do("answer OK", "type TxtNroSuministro 4100000001", "type TxtNroIdentidad 45678912", "type TxtCorreo juan.perez@correo.example",
+            "type TxtCelular 987654321", "pick CboRelacionTitular 0", "tap BtnAfiliar");
+        Assert.Contains("-- alert: Confirmación / Cliente afiliado correctamente. [OK] --", screen);
     }
 
     [Fact]
@@ -305,6 +321,7 @@ public class JobTests
         Assert.Contains("RUC inválido.", screen);
         screen = device.Do("answer OK", "type TxtNroIdentidad 20123456789");
         Assert.Contains("entry TxtRazonSocialRuc [] \"COMERCIAL AMAZONICA S.A.C.\"", screen);
+        Assert.Contains("entry TxtRepresentanteRuc [] \"\"", screen);
     }
 
     [Fact]
