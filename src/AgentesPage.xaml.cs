@@ -229,7 +229,6 @@ public partial class AgentesPage : ContentPage
                 if(SlidingGrid.TranslationY < 0)
                 {
                     SlidingGrid.TranslationY = 0;
-                    SlidingGrid.TranslationY = 0;
                     _agentesViewModel.SlidingFrame.IsVisible = true;
 
                 }

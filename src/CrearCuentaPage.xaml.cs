@@ -27,7 +27,7 @@ namespace DrareNia
     {
         private readonly CrearCuentaViewModel _crearCuentaViewModel;
         private readonly UserService _userService;
-        private HtmlWebViewSource tb;
+        private HtmlWebViewSource _htmlSource;
         /// <summary>
         /// Page for creating an account for a customer already identified by the dni and service
         /// number passed in. The password is four numeric digits, limited by the Entry controls in
@@ -45,15 +45,15 @@ namespace DrareNia
         }
         public HtmlWebViewSource HtmlSource
         {
-            get => tb;
+            get => _htmlSource;
             set
             {
-                if (Equals(tb, value))
+                if (Equals(_htmlSource, value))
                 {
                     return;
                 }
 
-                tb = value;
+                _htmlSource = value;
                 OnPropertyChanged(nameof(HtmlSource)); // Using nameof for better maintainability
             }
         }

@@ -101,7 +101,7 @@ namespace DrareNia
                 if (_loading != null)
                 {
                     _loading.Close();
-                };
+                }
 
                 if (user != null)
                 {
@@ -139,7 +139,7 @@ namespace DrareNia
                 if (_loading != null)
                 {
                     _loading.Close();
-                };
+                }
 
                 // Any non-null reply whose code is not "0000" is shown as "no debt"; a null reply
                 // gets the same toast.

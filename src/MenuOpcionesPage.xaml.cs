@@ -184,6 +184,6 @@ public partial class MenuOpcionesPage : ContentPage
         {
             Console.WriteLine(ex);
         }
-        return (versionDto);
+        return versionDto;
     }
 }
